@@ -151,7 +151,9 @@ public class GameController : MonoBehaviour {
 
 	void InvokeTime() {
 		// First tick after half a second, then one tick a second; the timer is an invoke rather
-		// than Update, so CancelInvoke stops it.
+		// than Update, so CancelInvoke stops it. A timer already running is stopped first, so the
+		// clock never ticks twice a second.
+		CancelInvoke ("Timer");
 		InvokeRepeating ("Timer", 0.5f, 1f);
 	}
 
@@ -187,6 +189,7 @@ public class GameController : MonoBehaviour {
 
 	void ResetVariables() {
 		Singleton <GameManager>.Instance.gameStatus = null;
+		Singleton <GameManager>.Instance.fuelOutIndication = false;
 	}
 
 	void PlayerDecision() {
@@ -282,7 +285,7 @@ public class GameController : MonoBehaviour {
 		SwitchControls (0, false);
 
 		// Updates the manager and the local index together so both point at the new player.
-		Singleton<GameManager>.Instance.currentPlayerIndex = currentPlayerIndex = playerIndex;
+		Singleton<GameManager>.Instance.currentPlayer = currentPlayerIndex = playerIndex;
 		players [currentPlayerIndex].playerObject.SetActive (true);
 		SwitchControls (1, true);
 	}

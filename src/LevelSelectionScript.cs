@@ -43,10 +43,10 @@ public class LevelSelectionScript : MonoBehaviour {
     void Start () {
         Init();
         MethodListenerInit();
-        LevelInit();
         if (!Singleton<GameManager>.Instance.initialized) {
             InitializeGame();
         }
+        LevelInit();
         AdsManager.ShowAdmobInterstitialMethod();
     }
 

@@ -18,13 +18,12 @@ public class SplineLevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps only the spline at index currentLevel - 1 and destroys all earlier ones. Later entries
-    /// stay. Level 3, for example, destroys entries 0 and 1 and keeps 2. currentLevel must be at
-    /// least 1 and no larger than the array length.
+    /// Keeps only the spline at index currentLevel - 1 and destroys all the others. Level 3, for
+    /// example, keeps entry 2. currentLevel must be at least 1 and no larger than the array length.
     /// </summary>
     private void EnableSplineOnLevel()
     {
-        for (int i = 0; i < GameManager.Instance.currentLevel; i++)
+        for (int i = 0; i < splineArray.Length; i++)
         {
             if (splineArray[i] != splineArray[GameManager.Instance.currentLevel - 1])
             {
