@@ -215,7 +215,7 @@ public static class Scenes {
 
 	static LevelDetail Level (string name, GameObject levels, float spawnX, int minutes, int seconds) {
 		LevelDetail level = new LevelDetail ();
-		level.levelObject = Make (name, levels, active: false);
+		level.levelObject = Make (name, levels);
 		level.objectiveParent = Make (name + "Objectives", level.levelObject);
 		level.primaryPlayer = new PrimaryPlayer ();
 		level.primaryPlayer.spawnPoint = Make (name + "Spawn", Make (name + "SpawnPoints"), spawnX, 0f, 0f).transform;

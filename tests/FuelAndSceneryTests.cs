@@ -6,7 +6,7 @@ public class FuelAndSceneryTests : GameTest {
 	[Fact]
 	public void FuelDrainsAlertsBelowHalfAndRefillsAtAStation () {
 		PlayLevel (1);
-		Run ("wait 4.5");
+		Run ("wait 56", "send GameController RetryLevel", "wait 2.5", "wait 4.5");
 		Assert.Equal (0.98f, Get<Image> ("FuelFill").fillAmount, 3);
 		Run ("wait 50");
 		Assert.True (Get<Image> ("FuelFill").fillAmount < 0.5f);

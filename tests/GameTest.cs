@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable {
 	/// <summary>A new launch of the game, keeping the saved progress.</summary>
 	protected void Launch () {
 		Engine.Reset ();
+		GameSaveData.Instance = new GameSaveData ();
 		PlayerPrefs.path = prefs;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		SceneManager.LoadScene (0);

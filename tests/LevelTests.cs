@@ -40,7 +40,7 @@ public class LevelTests : GameTest {
 	[Fact]
 	public void ParkWithoutBothWheelsOnTheMarkersDoesNotFillTheRing () {
 		PlayLevel (1);
-		Run ("drive PlayerCar 0 17 1", "wait 5");
+		Run ("drive PlayerCar -2 23 1", "wait 5");
 		Assert.True (Find ("ParkingRing").activeSelf);
 		Assert.Equal (0f, Get<Image> ("ParkingCircle").fillAmount);
 		Assert.Equal (3, Manager.objectives);

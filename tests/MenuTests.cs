@@ -11,8 +11,9 @@ public class MenuTests : GameTest {
 
 		PlayerPrefs.SetInt (AppConstants.LEVEL_COUNTER_TO_UNLOCK, 2);
 		Launch ();
-		GameDataHelper.LoadProgress ();
-		Assert.Equal (2, GameSaveData.Instance.unlockLevel);
+		Assert.Equal (2, PlayerPrefs.GetInt (AppConstants.LEVEL_COUNTER_TO_UNLOCK));
+		Run ("load LevelSelection", "wait 0.1");
+		Assert.True (Get<Button> ("Level2Button").interactable);
 	}
 
 	[Fact]
