@@ -52,7 +52,7 @@ public static class Commands {
 				Say ("unknown command: " + words [0]);
 				break;
 			}
-		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException) {
+		} catch (Exception e) {
 			Say ("cannot run '" + line + "': " + e.Message);
 		}
 

@@ -56,6 +56,8 @@ public class Timer : MonoBehaviour {
 			} else if (levelTimer == 0 && gameSate == GAMESTATE.GAMEPLAYSTART_STATE && Singleton <GameManager>.Instance.objectives > 0) {
 				Singleton<GameManager>.Instance.gameFailReason = "your time is up";
 				Singleton <GameManager>.Instance.gameStatus = "asdas";
+				// Stops the countdown so the level fails once, not on every tick.
+				CancelInvoke ("TimeCounter");
 				Singleton <GameManager>.Instance.GameLoose(0);
 			}
 		}

@@ -27,8 +27,6 @@ namespace UnityEngine {
 				if (g.activeInHierarchy && g.GetComponent<T> () != null) return g.GetComponent<T> ();
 			return null;
 		}
-
-		public override string ToString () { return name; }
 	}
 
 	public sealed class GameObject : Object {
@@ -95,19 +93,12 @@ namespace UnityEngine {
 				if (g.tag == t && g.activeInHierarchy) return g;
 			return null;
 		}
-
-		public void SendMessage (string method, object value = null) {
-			foreach (Component c in components.ToArray ())
-				if (c is MonoBehaviour) Engine.Call ((MonoBehaviour)c, method, value);
-		}
 	}
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
-		public bool CompareTag (string t) { return gameObject.CompareTag (t); }
 	}
 
 	public class MonoBehaviour : Component {

@@ -129,7 +129,6 @@ namespace UnityEngine {
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color (1f, 1f, 1f); } }
-		public static Color black { get { return new Color (0f, 0f, 0f); } }
 		public static Color red { get { return new Color (1f, 0f, 0f); } }
 		public override string ToString () { return string.Format ("RGBA({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r, g, b, a); }
 	}

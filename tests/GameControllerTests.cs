@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -71,10 +69,11 @@ public class GameControllerTests : GameTest {
 		PlayLevel (2);
 		Run ("click ExtraTimeButton", "click WatchVideoButton", "wait 1");
 		Assert.Equal ("01:26", Get<Text> ("HudTimerText").text);
-		Run ("wait 10");
+		string log = Log ("wait 12");
 		Assert.Equal ("00:00", Get<Text> ("HudTimerText").text);
 		Assert.Equal ("Loose", Manager.gameStatus);
 		Assert.Equal ("your time is up", Manager.gameFailReason);
+		Assert.Single (System.Text.RegularExpressions.Regex.Matches (log, "Enter in Game Over"));
 	}
 
 	[Fact]
@@ -100,15 +99,7 @@ public class GameControllerTests : GameTest {
 		Assert.Equal (1f, Get<CanvasGroup> ("Controls2").alpha);
 		Assert.True (Get<CanvasGroup> ("Controls2").interactable);
 
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter ();
-		Console.SetOut (log);
-		try {
-			Run ("send GameController SwitchPlayer 5");
-		} finally {
-			Console.SetOut (console);
-		}
-		Assert.Contains ("ERROR: Player at index #5 does not exist.", log.ToString ());
+		Assert.Contains ("ERROR: Player at index #5 does not exist.", Log ("send GameController SwitchPlayer 5"));
 		Assert.Equal (1, Manager.currentPlayer);
 		Assert.Equal (1f, Get<CanvasGroup> ("Controls2").alpha);
 	}

@@ -35,6 +35,20 @@ public abstract class GameTest : IDisposable {
 		foreach (string command in commands) Commands.Run (command);
 	}
 
+	/// <summary>What the game prints to the console while the commands run.</summary>
+	protected static string Log (params string[] commands) {
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter ();
+		Console.SetOut (log);
+		try {
+			Run (commands);
+			Debug.Flush ();
+		} finally {
+			Console.SetOut (console);
+		}
+		return log.ToString ();
+	}
+
 	protected static GameObject Find (string name) { return Commands.Find (name); }
 
 	protected static bool Exists (string name) { return Engine.objects.Exists (g => g.name == name); }
