@@ -328,7 +328,7 @@ namespace UnityEngine {
 		/// Calls a script method by name, private ones too, as the engine's messages do; an
 		/// IEnumerator result runs as a coroutine, and an exception is logged, not thrown.
 		/// </summary>
-		public static object Call (MonoBehaviour target, string method, params object[] args) {
+		internal static object Call (MonoBehaviour target, string method, params object[] args) {
 			MethodInfo m = Method (target.GetType (), method);
 			if (m == null) return null;
 			ParameterInfo[] ps = m.GetParameters ();
