@@ -23,8 +23,10 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object {
-			foreach (GameObject g in Engine.objects)
-				if (g.activeInHierarchy && g.GetComponent<T> () != null) return g.GetComponent<T> ();
+			foreach (GameObject g in Engine.objects) {
+				T found = g.activeInHierarchy ? g.GetComponent<T> () : null;
+				if (found != null) return found;
+			}
 			return null;
 		}
 	}
