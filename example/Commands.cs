@@ -25,7 +25,7 @@ public static class Commands {
 				if (!EventSystem.Click (Find (words [1]))) Say (words [1] + " is not an active, interactable button");
 				break;
 			case "send":
-				Send (Find (words [1]), words [2], words.Length - 3);
+				SendMessage (Find (words [1]), words [2], words [3..]);
 				break;
 			case "drive":
 				Drive (Find (words [1]), Number (words [2]), Number (words [3]), Number (words [4]));
@@ -54,12 +54,6 @@ public static class Commands {
 			}
 		} catch (Exception e) {
 			Say ("cannot run '" + line + "': " + e.Message);
-		}
-
-		void Send (GameObject target, string method, int count) {
-			string[] args = new string[count];
-			Array.Copy (words, 3, args, 0, count);
-			SendMessage (target, method, args);
 		}
 	}
 
