@@ -296,7 +296,7 @@ public static class Scenes {
 	}
 
 	/// <summary>Sets a serialized field, private ones too, as the scene file does.</summary>
-	static void Set (object target, string field, object value) {
+	public static void Set (object target, string field, object value) {
 		target.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue (target, value);
 	}
 }

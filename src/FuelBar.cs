@@ -27,8 +27,8 @@ public class FuelBar : MonoBehaviour
     private bool isUserFuelBar;
 
     /// <summary>
-    /// Static and shared by every instance; FuelParking also sets it directly. Whichever FuelBar
-    /// starts last decides its starting value.
+    /// Static and shared by every instance; FuelParking also sets it directly. Only the player's bar
+    /// sets it at start.
     /// </summary>
     public static bool isFuelRunning;
 
@@ -49,10 +49,6 @@ public class FuelBar : MonoBehaviour
             isFuelRunning = true;
             // Only the player's bar drains: first tick after 5 s, then once a second.
             InvokeRepeating("fuelDecreasing", 5f, 1f);
-        }
-        else
-        {
-            isFuelRunning = false;
         }
     }
 

@@ -94,8 +94,8 @@ public class FuelParking : MonoBehaviour
                 || (parkingFL.bounds.Intersects(WheelRR2Collider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds)))
             {
                 wheelBounded = true;
-                // Starts the fill only once per alignment. Losing alignment clears the flag so it
-                // can restart, though a repeat already running is not cancelled.
+                // Starts the fill only once per alignment. Losing alignment stops it and clears the
+                // flag so it can restart.
                 if (!oneTimeOnly)
                 {
                     oneTimeOnly = true;
@@ -106,6 +106,7 @@ public class FuelParking : MonoBehaviour
             {
                 wheelBounded = false;
                 oneTimeOnly = false;
+                CancelInvoke("LoadingParking");
             }
         }
         else
@@ -127,6 +128,7 @@ public class FuelParking : MonoBehaviour
             // until the bar is full.
             FuelBar.isFuelRunning = true;
             oneTimeOnly = false;
+            CancelInvoke("LoadingParking");
         }
     }
 

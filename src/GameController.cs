@@ -197,12 +197,13 @@ public class GameController : MonoBehaviour {
 	}
 
 	void LevelAndPlayerDecision() {
-		// Without a level-selection session currentLevel stays 0 and the level lookups in
-		// InitLevel fail.
+		// Without a level-selection session, as when the scene is played directly, level 1 is
+		// played, and the manager is told so for the scripts that read its level.
 		if (Singleton<GameManager>.Instance.sessionStatus) {
 			currentLevel = Singleton<GameManager>.Instance.currentLevel;
 			currentPlayerIndex = levelDetail [currentLevel - 1].primaryPlayer.playerIndex;
-		}
+		} else
+			currentLevel = Singleton<GameManager>.Instance.currentLevel = 1;
 	}
 
 	void InitGame() {

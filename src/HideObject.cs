@@ -23,9 +23,13 @@ public class HideObject : MonoBehaviour
 
     private void OnEnable()
     {
-        // Scheduled on every enable. An Invoke still pending survives disabling, so a quick
-        // re-enable can hide the object early.
+        // Scheduled on every enable; disabling cancels it, so a quick re-enable waits the full time.
         Invoke("HideThisObject", timeToHide);
+    }
+
+    private void OnDisable()
+    {
+        CancelInvoke("HideThisObject");
     }
 
     private void HideThisObject()

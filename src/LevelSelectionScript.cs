@@ -60,9 +60,8 @@ public class LevelSelectionScript : MonoBehaviour {
         if(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
 
-            // Escape is the Android back button; GetKey stays true while held, so the load can be
-            // requested again on each frame.
-            if (Input.GetKey(KeyCode.Escape))
+            // Escape is the Android back button; GetKeyDown asks for the load once per press.
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 SceneManager.LoadScene(previousScene.ToString());
             }

@@ -111,6 +111,7 @@ public class Parking : MonoBehaviour
             {
                 wheelBounded = false;
                 oneTimeOnly = false;
+                CancelInvoke("LoadingParking");
             }
         }
         else
@@ -131,6 +132,7 @@ public class Parking : MonoBehaviour
             // PickUp object afterwards fails the level.
             GameManager.Instance.canPickUp = false;
             oneTimeOnly = false;
+            CancelInvoke("LoadingParking");
         }
     }
 

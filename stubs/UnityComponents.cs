@@ -84,7 +84,8 @@ namespace UnityEngine {
 	public enum KeyCode { None, Escape }
 
 	public static class Input {
-		public static bool GetKey (KeyCode key) { return Engine.heldKeys.Contains (key); }
+		/// <summary>The host holds a key for a single frame, so it is down on that frame.</summary>
+		public static bool GetKeyDown (KeyCode key) { return Engine.heldKeys.Contains (key); }
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer }

@@ -6,7 +6,11 @@ public class FuelAndSceneryTests : GameTest {
 	[Fact]
 	public void FuelDrainsAlertsBelowHalfAndRefillsAtAStation () {
 		PlayLevel (1);
-		Run ("wait 56", "send GameController RetryLevel", "wait 2.5", "wait 4.5");
+		Run ("wait 56", "send GameController RetryLevel", "wait 2.5");
+		FuelBar shopBar = new GameObject ("ShopFuelBar").AddComponent<FuelBar> ();
+		Scenes.Set (shopBar, "fuelImageFill", shopBar.gameObject.AddComponent<Image> ());
+		Scenes.Set (shopBar, "fuelRefilledDialog", new GameObject ("ShopRefilledDialog"));
+		Run ("wait 4.5");
 		Assert.Equal (0.98f, Get<Image> ("FuelFill").fillAmount, 3);
 		Run ("wait 50");
 		Assert.True (Get<Image> ("FuelFill").fillAmount < 0.5f);
@@ -16,6 +20,8 @@ public class FuelAndSceneryTests : GameTest {
 		Run ("wait 2");
 		Assert.StartsWith ("you are running out of fuel", Get<Text> ("FuelAlertText").text);
 
+		Run ("drive PlayerCar 20 0 1", "wait 2", "drive PlayerCar 20 -10 0", "wait 5");
+		Assert.True (Get<BoxCollider> ("FuelStation").enabled);
 		Run ("drive PlayerCar 20 0 1");
 		Assert.True (GameController.isTimerPaused);
 		string clock = Get<Text> ("TimerText").text;

@@ -49,6 +49,10 @@ public class LevelTests : GameTest {
 	[Fact]
 	public void PickupAndDropMoveTheCargoUnderAFade () {
 		PlayLevel (1);
+		Run ("drive PlayerCar 0 20 1", "wait 2", "drive PlayerCar 0 5 0", "wait 5");
+		Assert.Equal (3, Manager.objectives);
+		Assert.Equal (5f, Find ("PlayerCar").transform.position.z);
+
 		Run ("drive PlayerCar 0 20 1", "wait 4");
 		RCC_CarControllerV3 car = Get<RCC_CarControllerV3> ("PlayerCar");
 		Assert.False (car.canControl);
