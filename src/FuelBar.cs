@@ -108,15 +108,15 @@ public class FuelBar : MonoBehaviour
         yield return fuelStartWait;
         fuelAlertText.text = string.Empty;
         char[] arrayCharacters = fuelOutText.ToCharArray();
-        foreach (char abc in arrayCharacters)
+        foreach (char character in arrayCharacters)
         {
             yield return fuelEndWait;
-            fuelAlertText.text += abc;
+            fuelAlertText.text += character;
         }
-        LeanTween.moveY(fuelAlertDialog.GetComponent<RectTransform>(), 950, 2f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f).setOnComplete(ShowTheTextStoptCoRoutine);
+        LeanTween.moveY(fuelAlertDialog.GetComponent<RectTransform>(), 950, 2f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f).setOnComplete(ShowTheTextStopCoRoutine);
     }
 
-    private void ShowTheTextStoptCoRoutine()
+    private void ShowTheTextStopCoRoutine()
     {
         StopCoroutine(FuelInstruction());
     }

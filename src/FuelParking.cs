@@ -36,7 +36,7 @@ public class FuelParking : MonoBehaviour
 
     private GameObject currentPlayer;
     private GameObject WheelFLCollider;
-    private GameObject WheelRR2Collider;
+    private GameObject WheelRRCollider;
 
 
     private bool isparked = false;
@@ -90,8 +90,8 @@ public class FuelParking : MonoBehaviour
             isparked = true;
             // Accepts the front-left and rear-right wheels on either marker, so the vehicle can
             // park facing either way.
-            if ((parkingFL.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelRR2Collider.GetComponent<Collider>().bounds))
-                || (parkingFL.bounds.Intersects(WheelRR2Collider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds)))
+            if ((parkingFL.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelRRCollider.GetComponent<Collider>().bounds))
+                || (parkingFL.bounds.Intersects(WheelRRCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds)))
             {
                 wheelBounded = true;
                 // Starts the fill only once per alignment. Losing alignment stops it and clears the
@@ -177,7 +177,7 @@ public class FuelParking : MonoBehaviour
     private bool isParkingWheelSet()
     {
         bool tempIndicator = false;
-        if (parkingFL && parkingRR && WheelRR2Collider && WheelFLCollider)
+        if (parkingFL && parkingRR && WheelRRCollider && WheelFLCollider)
         {
             tempIndicator = true;
         }
@@ -205,6 +205,6 @@ public class FuelParking : MonoBehaviour
     private void GetVehicleWheels()
     {
         WheelFLCollider = GameObject.FindGameObjectWithTag("PlayerWheelFLCollider");
-        WheelRR2Collider = GameObject.FindGameObjectWithTag("PlayerWheelRRCollider");
+        WheelRRCollider = GameObject.FindGameObjectWithTag("PlayerWheelRRCollider");
     }
 }

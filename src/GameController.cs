@@ -73,7 +73,7 @@ public class GameController : MonoBehaviour {
 	float timePercent;
 
 	string timer;
-	string levelInstuction = string.Empty;
+	string levelInstruction = string.Empty;
 	#endregion
 
 	/// <summary>
@@ -91,7 +91,7 @@ public class GameController : MonoBehaviour {
 	bool isCarrier;
 	[SerializeField]
 	bool isUseReward;
-	bool instrucitonOneTime;
+	bool instructionOneTime;
 	#endregion
 	#endregion
 
@@ -348,13 +348,13 @@ public class GameController : MonoBehaviour {
 
 	void ShowObjectiveInstruction() {
 		// The instruction text animates once per level load, however many objectives follow.
-		if (dialogs.instructionOnLevelStart && !instrucitonOneTime) {
-			instrucitonOneTime = true;
+		if (dialogs.instructionOnLevelStart && !instructionOneTime) {
+			instructionOneTime = true;
 			LTDescr tweenDescr 	= LeanTween.moveY (dialogs.instructionText.transform.parent.gameObject.GetComponent<RectTransform> (), 0f, 1.0f).setEase(LeanTweenType.easeOutQuad).setDelay(.6f); 
-			levelInstuction = string.Empty;
-			levelInstuction = "follow the indicator on map to get the destination point";
+			levelInstruction = string.Empty;
+			levelInstruction = "follow the indicator on map to get the destination point";
 
-			StartCoroutine (ObjectiveInstructionAnim (levelInstuction, dialogs.instructionText));
+			StartCoroutine (ObjectiveInstructionAnim (levelInstruction, dialogs.instructionText));
 		}
 		// Raised even when no instruction is shown, because ActivateFinishPoint depends on this to
 		// move to the next objective.

@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class LeanTweenMove : MonoBehaviour
 {
-    RectTransform mainButton2;
+    RectTransform rectTransform;
     public float YAxisStartVal;
     public float YAxisEndVal;
     public float XAxisVal;
 
     private void Awake()
     {
-        mainButton2 = GetComponent<RectTransform>();
+        rectTransform = GetComponent<RectTransform>();
     }
 
     // Start is called before the first frame update
@@ -24,7 +24,7 @@ public class LeanTweenMove : MonoBehaviour
     private void OnEnable()
     {
         // Fades from 1 to 0 over 2 s, starting after 1 s, so it finishes 0.4 s after the slide.
-        LeanTween.alpha(mainButton2, 0, 2f).setFrom(1).setDelay(1).setEase(LeanTweenType.easeOutQuad);
+        LeanTween.alpha(rectTransform, 0, 2f).setFrom(1).setDelay(1).setEase(LeanTweenType.easeOutQuad);
         LeanTween.moveY(gameObject.GetComponent<RectTransform>(), YAxisEndVal, 2f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f).setOnComplete(HideObject);
     }
 

@@ -139,10 +139,10 @@ public class LevelSelectionScript : MonoBehaviour {
         Singleton<GameManager>.Instance.sessionStatus = true;
         AdsManager.InitializeAdmobInterstitialMethod ();
         GameObjectState(loadingBG, true);
-        StartCoroutine(LoadGameIenumrator());
+        StartCoroutine(LoadGameIEnumerator());
     }
 
-    IEnumerator LoadGameIenumrator() {
+    IEnumerator LoadGameIEnumerator() {
         async = SceneManager.LoadSceneAsync(nextScene.ToString());
         yield return async;
     }

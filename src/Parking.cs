@@ -56,7 +56,7 @@ public class Parking : MonoBehaviour
 
     private GameObject currentPlayer;
     private GameObject WheelFLCollider;
-    private GameObject WheelRR2Collider;
+    private GameObject WheelRRCollider;
 
 
     private bool isparked = false;
@@ -97,8 +97,8 @@ public class Parking : MonoBehaviour
             isparked = true;
             // Either wheel may sit on either marker, so the direction the vehicle faces does not
             // matter.
-            if ((parkingFL.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelRR2Collider.GetComponent<Collider>().bounds))
-                || (parkingFL.bounds.Intersects(WheelRR2Collider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds)))
+            if ((parkingFL.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelRRCollider.GetComponent<Collider>().bounds))
+                || (parkingFL.bounds.Intersects(WheelRRCollider.GetComponent<Collider>().bounds) && parkingRR.bounds.Intersects(WheelFLCollider.GetComponent<Collider>().bounds)))
             {
                 wheelBounded = true;
                 if (!oneTimeOnly)
@@ -171,7 +171,7 @@ public class Parking : MonoBehaviour
         ParkingUI_INIT();
         // Every bay clears canPickUp in Awake, so the flag starts false whichever bay wakes last.
         GameManager.Instance.canPickUp = false;
-        SetMaterialAtciveOrInActive();
+        SetMaterialActiveOrInactive();
     }
     private void ParkingUI_INIT()
     {
@@ -179,7 +179,7 @@ public class Parking : MonoBehaviour
         parkingParent.SetActive(false);
     }
 
-    private void SetMaterialAtciveOrInActive()
+    private void SetMaterialActiveOrInactive()
     {
         if (isDrop)
         {
@@ -195,7 +195,7 @@ public class Parking : MonoBehaviour
     private void GetVehicleWheels()
     {
         WheelFLCollider = GameObject.FindGameObjectWithTag("PlayerWheelFLCollider");
-        WheelRR2Collider = GameObject.FindGameObjectWithTag("PlayerWheelRRCollider");
+        WheelRRCollider = GameObject.FindGameObjectWithTag("PlayerWheelRRCollider");
     }
 
     private void VehicleParkedGetPassengers()

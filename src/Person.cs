@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Person : MonoBehaviour
 {
-    private Animator personAimator;
+    private Animator personAnimator;
     private Collider personCollider;
 
     [SerializeField]
@@ -44,7 +44,7 @@ public class Person : MonoBehaviour
     private void INIT()
     {
         isWalk = false;
-        personAimator = GetComponent<Animator>();
+        personAnimator = GetComponent<Animator>();
         personCollider = GetComponent<Collider>();
     }
     public bool IsWalk
@@ -58,12 +58,12 @@ public class Person : MonoBehaviour
 
     public void PersonWalkAnim()
     {
-        personAimator.SetTrigger("Walk");
+        personAnimator.SetTrigger("Walk");
     }
 
     public void PersonIdleAnim()
     {
-        personAimator.SetTrigger("Idle");
+        personAnimator.SetTrigger("Idle");
     }
     public void PersonHide()
     {

@@ -105,7 +105,7 @@ public class Player : MonoBehaviour {
         }
     }
 
-    private void OnDestory() {
+    private void OnDestroy() {
 
 
     }

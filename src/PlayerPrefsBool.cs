@@ -18,14 +18,14 @@ public class PlayerPrefsBool
         /// <summary>
         /// Use this overload when a missing key should give something other than false.
         /// </summary>
-        public static bool GetBool(string name, bool defualtValue)
+        public static bool GetBool(string name, bool defaultValue)
         {
             if (PlayerPrefs.HasKey(name))
             {
                 return GetBool(name);
             }
             else
-                return defualtValue;
+                return defaultValue;
         }
 }
 
@@ -36,6 +36,6 @@ public class PlayerPrefsBool
 
   2. PlayerPrefsBool.GetBool("SomeVariable"); // to get saved value
 
-  3. PlayerPrefsBool.GetBool("SomeVariable", false); // to get saved value with defualt parameter
+  3. PlayerPrefsBool.GetBool("SomeVariable", false); // to get saved value with default parameter
 
  */ 

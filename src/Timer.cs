@@ -11,7 +11,7 @@ public class Timer : MonoBehaviour {
 	[SerializeField]
 	Text timerText;
 
-	GAMESTATE gameSate;
+	GAMESTATE gameState;
 	[HideInInspector]
 	public bool isTimerPause;
 
@@ -45,15 +45,15 @@ public class Timer : MonoBehaviour {
 
 	void TimeCounter() {
 		if (!isTimerPause) {
-			// gameSate is never set in this class, so it keeps the enum's default value.
-			if (levelTimer > 0 && gameSate == GAMESTATE.GAMEPLAYSTART_STATE && Singleton <GameManager>.Instance.objectives > 0) {
+			// gameState is never set in this class, so it keeps the enum's default value.
+			if (levelTimer > 0 && gameState == GAMESTATE.GAMEPLAYSTART_STATE && Singleton <GameManager>.Instance.objectives > 0) {
 				levelTimer--;
 
 				minutes = (int)levelTimer / 60;
 				seconds = (int)levelTimer % 60;
 
 				timerText.text = string.Format ("{0:00}:{1:00}", minutes, seconds);
-			} else if (levelTimer == 0 && gameSate == GAMESTATE.GAMEPLAYSTART_STATE && Singleton <GameManager>.Instance.objectives > 0) {
+			} else if (levelTimer == 0 && gameState == GAMESTATE.GAMEPLAYSTART_STATE && Singleton <GameManager>.Instance.objectives > 0) {
 				Singleton<GameManager>.Instance.gameFailReason = "your time is up";
 				Singleton <GameManager>.Instance.gameStatus = "asdas";
 				// Stops the countdown so the level fails once, not on every tick.
