@@ -28,12 +28,12 @@ public class DoorOpenByLeanTween : MonoBehaviour
     {
         // setSpeed overrides the 1 s duration, so travel time depends on the distance at 1.5 units
         // per second.
-        LeanTween.moveLocalZ(gameObject, 1 * ZAxisEndVal, 1f).setSpeed(1.5f).setEase(LeanTweenType.easeOutExpo);
+        LeanTween.moveLocalZ(gameObject, ZAxisEndVal, 1f).setSpeed(1.5f).setEase(LeanTweenType.easeOutExpo);
     }
 
     public void DoorClose()
     {
-        LeanTween.moveLocalZ(gameObject, 1 * ZAxisStartVal, 1f).setSpeed(1.5f).setEase(LeanTweenType.easeOutExpo);
+        LeanTween.moveLocalZ(gameObject, ZAxisStartVal, 1f).setSpeed(1.5f).setEase(LeanTweenType.easeOutExpo);
     }
 
 }

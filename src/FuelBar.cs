@@ -107,8 +107,7 @@ public class FuelBar : MonoBehaviour
     {
         yield return fuelStartWait;
         fuelAlertText.text = string.Empty;
-        char[] arrayCharacters = fuelOutText.ToCharArray();
-        foreach (char character in arrayCharacters)
+        foreach (char character in fuelOutText)
         {
             yield return fuelEndWait;
             fuelAlertText.text += character;

@@ -109,10 +109,6 @@ public class FuelParking : MonoBehaviour
                 CancelInvoke("LoadingParking");
             }
         }
-        else
-        {
-
-        }
     }
 
 
@@ -143,7 +139,7 @@ public class FuelParking : MonoBehaviour
             }
             else
             {
-                /// After Parked At That Area Refill The Fuel
+                // After Parked At That Area Refill The Fuel
                 CancelInvoke("LoadingParking");
                 ParkingUI_INIT();
                 ParkedToRefillFuel();
@@ -176,16 +172,7 @@ public class FuelParking : MonoBehaviour
 
     private bool isParkingWheelSet()
     {
-        bool tempIndicator = false;
-        if (parkingFL && parkingRR && WheelRRCollider && WheelFLCollider)
-        {
-            tempIndicator = true;
-        }
-        else
-        {
-            tempIndicator = false;
-        }
-        return tempIndicator;
+        return parkingFL && parkingRR && WheelRRCollider && WheelFLCollider;
     }
     public void HideMiniMapItem()
     {

@@ -168,16 +168,14 @@ public class GameController : MonoBehaviour {
 				int minutes = Mathf.FloorToInt (currentTime / 60f);
 				// For example 125 seconds gives 2 minutes and 5 seconds, shown as "2:05".
 				int seconds = Mathf.FloorToInt (currentTime - minutes * 60);
-				string timer = string.Format ("{0:0}:{1:00}", minutes, seconds);
-				dialogs.timerText.text = timer;
+				dialogs.timerText.text = string.Format ("{0:0}:{1:00}", minutes, seconds);
 			} else {
 				CancelInvoke ("Timer");
 				isTimerPaused = true;
 				Singleton < GameManager> .Instance.gameStatus = "asdasd";
 				Singleton < GameManager> .Instance.GameLoose(0);
 			}
-		} else
-			return;
+		}
 	}
 
 	void InitializeVariables() {
@@ -350,8 +348,7 @@ public class GameController : MonoBehaviour {
 		// The instruction text animates once per level load, however many objectives follow.
 		if (dialogs.instructionOnLevelStart && !instructionOneTime) {
 			instructionOneTime = true;
-			LTDescr tweenDescr 	= LeanTween.moveY (dialogs.instructionText.transform.parent.gameObject.GetComponent<RectTransform> (), 0f, 1.0f).setEase(LeanTweenType.easeOutQuad).setDelay(.6f); 
-			levelInstruction = string.Empty;
+			LeanTween.moveY (dialogs.instructionText.transform.parent.gameObject.GetComponent<RectTransform> (), 0f, 1.0f).setEase(LeanTweenType.easeOutQuad).setDelay(.6f); 
 			levelInstruction = "follow the indicator on map to get the destination point";
 
 			StartCoroutine (ObjectiveInstructionAnim (levelInstruction, dialogs.instructionText));
@@ -439,13 +436,12 @@ public class GameController : MonoBehaviour {
 	IEnumerator ObjectiveInstructionAnim(string text, Text textUI) {
 		yield return new WaitForSeconds (0.8f);
 		textUI.text = string.Empty;
-		char[] charArray = text.ToCharArray();
-		foreach (char currentChar in charArray) {
+		foreach (char currentChar in text) {
 			yield return new WaitForSeconds(0.1f);
-			textUI.text += currentChar.ToString();
+			textUI.text += currentChar;
 		}
 		yield return new WaitForSeconds (.8f);
-		LTDescr tweenDescr 	= LeanTween.moveY (dialogs.instructionText.transform.parent.gameObject.GetComponent<RectTransform> (), -250f, 2.0f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f);
+		LeanTween.moveY (dialogs.instructionText.transform.parent.gameObject.GetComponent<RectTransform> (), -250f, 2.0f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f);
 	} 
 
 	/// <summary>

@@ -132,7 +132,7 @@ public class GameLogic : MonoBehaviour {
         {
             CanvasGroupMethod (0 , controlsState );
         }
-        else if(controlsState == true)
+        else
         {
             CanvasGroupMethod(1 , controlsState);
         }

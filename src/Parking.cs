@@ -114,10 +114,6 @@ public class Parking : MonoBehaviour
                 CancelInvoke("LoadingParking");
             }
         }
-        else
-        {
-
-        }
     }
 
 
@@ -148,7 +144,7 @@ public class Parking : MonoBehaviour
             }
             else
             {
-                /// After Parked At That Area Pick Up or Drop 
+                // After Parked At That Area Pick Up or Drop 
                 blMiniMapItemObj.DestroyItem(true);
                 CancelInvoke("LoadingParking");
                 otherObjects.SetActive(false);
@@ -214,7 +210,6 @@ public class Parking : MonoBehaviour
         if (status)
         {
             GetComponent<BoxCollider>().enabled = false;
-            status = false;
             GameManager.Instance.TaskComplete();
         }
     }
