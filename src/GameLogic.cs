@@ -49,13 +49,13 @@ public class GameLogic : MonoBehaviour {
     private void INIT () {
         
         controls.SetActive (true);
-        HideAllEnableOne ();
+        HideAllObjects ();
     }
 
     /// the below functionlity is to set all the game objects as false at first so that we can active only the object we want
     /// This need to be called once when game starts.
 
-    private void HideAllEnableOne () {
+    private void HideAllObjects () {
         foreach (GameObject go in playerObjectMaterials) {
             go.SetActive (false);
         }
