@@ -25,7 +25,7 @@ public class LeanTweenMove : MonoBehaviour
     {
         // Fades from 1 to 0 over 2 s, starting after 1 s, so it finishes 0.4 s after the slide.
         LeanTween.alpha(rectTransform, 0, 2f).setFrom(1).setDelay(1).setEase(LeanTweenType.easeOutQuad);
-        LeanTween.moveY(gameObject.GetComponent<RectTransform>(), YAxisEndVal, 2f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f).setOnComplete(HideObject);
+        LeanTween.moveY(rectTransform, YAxisEndVal, 2f).setEase(LeanTweenType.easeOutQuad).setDelay(0.6f).setOnComplete(HideObject);
     }
 
     private void OnDisable()
@@ -43,7 +43,7 @@ public class LeanTweenMove : MonoBehaviour
     {
         // The position is restored before deactivating so the next OnEnable starts from the same
         // place.
-        gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(XAxisVal, YAxisStartVal);
+        rectTransform.anchoredPosition = new Vector2(XAxisVal, YAxisStartVal);
         gameObject.SetActive(false);
     }
 }
